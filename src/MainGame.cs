@@ -151,8 +151,8 @@ public class MainGame : MonoBehaviour {
 			// pausing freezes it.
 			totalTime -= Time.deltaTime;
 			
-			float minutes = Mathf.Abs(Mathf.Floor(totalTime / 60));
-			float seconds = Mathf.Abs(Mathf.Floor(totalTime % 60));
+			float minutes = Mathf.Floor(Mathf.Abs(totalTime) / 60);
+			float seconds = Mathf.Floor(Mathf.Abs(totalTime) % 60);
 			string niceMinutes = minutes.ToString("00");
 			string niceSeconds = seconds.ToString("00");
 			string formattedTime = niceMinutes + ":" + niceSeconds;
