@@ -39,11 +39,11 @@ public static class Host {
 		int frames = 1;
 		switch(word[0]) {
 		case "click":
-			MonoBehaviour target = Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(b => b.GetType().GetMethod(word[1], Type.EmptyTypes) != null);
-			if(target == null) {
+			var target = Object.FindObjectsOfType<MonoBehaviour>().Select(b => (behaviour: b, method: b.GetType().GetMethod(word[1], Type.EmptyTypes))).FirstOrDefault(t => t.method != null);
+			if(target.method == null) {
 				return "nothing here has " + word[1];
 			}
-			target.GetType().GetMethod(word[1], Type.EmptyTypes).Invoke(target, null);
+			target.method.Invoke(target.behaviour, null);
 			break;
 		case "key":
 			Input.press(KeyCode.Escape);
