@@ -12,12 +12,12 @@ public class GlobalGameObject : MonoBehaviour {
 	private static GlobalGameObject instance = null;
 
 	/// <summary>
-	/// Only the first instance is kept. Destroy(this) removes just this component, so a duplicate
-	/// GameObject stays in the scene without it.
+	/// Only the first instance is kept. A duplicate's whole GameObject is destroyed, so finding
+	/// "GlobalGameObject" by name always reaches the kept one.
 	/// </summary>
 	void Awake() {
 		if(instance != null) {
-			Destroy(this);
+			Destroy(gameObject);
 			return;
 		}
 		instance = this;

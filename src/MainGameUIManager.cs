@@ -29,7 +29,7 @@ public class MainGameUIManager : MonoBehaviour {
 
 		GameObject.Find ("SoundManager").GetComponent<SoundManager> ().playSound ();
 
-		// Time.timeScale is not reset here, so after pausing it stays 0 into the loaded scene.
+		Time.timeScale = 1;
 		Application.LoadLevel (4);
 	}
 
@@ -38,6 +38,7 @@ public class MainGameUIManager : MonoBehaviour {
 
 		GameObject.Find ("SoundManager").GetComponent<SoundManager> ().playSound ();
 
+		Time.timeScale = 1;
 		Application.LoadLevel (0);
 	}
 

@@ -57,7 +57,7 @@ public class JobTests : IDisposable {
 		Assert.Equal(1, PlayerPrefs.GetInt("weapon2Locked"));
 		play("load 1", "load 0", "wait 0.05");
 		Assert.Single(Object.FindObjectsOfType<GlobalGameObject>());
-		Assert.Equal(2, named("GlobalGameObject"));
+		Assert.Equal(1, named("GlobalGameObject"));
 	}
 
 	[Fact]
@@ -221,11 +221,11 @@ public class JobTests : IDisposable {
 		Assert.Contains("timeScale 1,", play("click resumeClicked"));
 		Assert.Null(GameObject.Find("PauseCanvas"));
 		output.GetStringBuilder().Clear();
-		Assert.StartsWith("level 4", play("key escape", "click replayClicked"));
+		Assert.StartsWith("level 4, timeScale 1,", play("key escape", "click replayClicked"));
 		Assert.Contains("MusicManager plays menu_music", output.ToString());
 		Assert.StartsWith("level 5", play("wait 0.05"));
 		output.GetStringBuilder().Clear();
-		Assert.StartsWith("level 0", play("click homeClicked"));
+		Assert.StartsWith("level 0, timeScale 1,", play("key escape", "click homeClicked"));
 		Assert.Contains("MusicManager plays menu_music", output.ToString());
 	}
 
