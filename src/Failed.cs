@@ -30,8 +30,8 @@ public class Failed : MonoBehaviour {
 		}
 
 		// The int overload excludes the max, so this gives 1 or 2 with equal odds.
-		int messageCount = Random.Range (1,3);
-		if (messageCount == 1) {
+		int messageNumber = Random.Range (1,3);
+		if (messageNumber == 1) {
 			message.text = "BETTER LUCK NEXT TIME!";
 		} else {
 			message.text = "YOU CAN DO IT!";
