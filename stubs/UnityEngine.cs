@@ -40,7 +40,7 @@ namespace UnityEngine {
 				}
 			}
 			foreach(Coroutine c in coroutines.ToArray()) {
-				if(now >= c.wake && coroutines.Contains(c)) {
+				if(now >= c.wake) {
 					c.step();
 				}
 			}
